@@ -9,12 +9,13 @@ using UnityEngine.UI;
 
 public static class Programa
 {
+	static float frecuencia;
 	static readonly string[] nombresSignos = { "Aquarius", "Pisces", "Aries", "Taurus", "Gemini", "Cancer", "Leo", "Virgo", "Libra", "Scorpio", "Sagittarius", "Capricorn" };
 
 	public static void Main(string[] args)
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		Preparar();
+		Preparar(args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 440);
 		Mostrar();
 		string linea;
 		while ((linea = Console.ReadLine()) != null)
@@ -26,16 +27,21 @@ public static class Programa
 		}
 	}
 
-	public static void Preparar()
+	// The music of the levels is a tone of this frequency, in Hz.
+	public static void Preparar(float tono)
 	{
+		frecuencia = tono;
 		Anfitrion.Reiniciar();
 		Anfitrion.RegistrarNivel("menu", Menu);
+		Anfitrion.RegistrarNivel("Prototipo", Nivel);
+		Anfitrion.RegistrarNivel("Nivel1", Nivel);
 		Anfitrion.CargarNivel("menu");
 		Anfitrion.Cuadros(1);
 	}
 
 	// One command a line: a public method of AdministradorJuego with its argument (a UI button),
-	// "enviar OBJETO MENSAJE [valor]" (a message from another object), or "esperar SEGUNDOS".
+	// "enviar OBJETO MENSAJE [valor]" (a message from another object), "tocar OBJETO OBJETO" (a touch
+	// that the physics would report), "tecla FLECHA CUADROS" (an arrow key held), or "esperar SEGUNDOS".
 	public static void Ejecutar(string linea)
 	{
 		string[] p = linea.Split(' ');
@@ -44,7 +50,20 @@ public static class Programa
 			Anfitrion.Esperar(float.Parse(p[1], CultureInfo.InvariantCulture));
 			return;
 		}
-		if (p[0] == "enviar")
+		if (p[0] == "tecla")
+		{
+			var tecla = (KeyCode)Enum.Parse(typeof(KeyCode), p[1]);
+			Anfitrion.Tecla(tecla, true);
+			Anfitrion.Cuadros(int.Parse(p[2]));
+			Anfitrion.Tecla(tecla, false);
+			return;
+		}
+		if (p[0] == "tocar")
+		{
+			if (Buscar(p[1]) == null || Buscar(p[2]) == null) Console.WriteLine("no hay objeto " + p[1] + " o " + p[2]);
+			else Anfitrion.Tocar(Buscar(p[1]), Buscar(p[2]));
+		}
+		else if (p[0] == "enviar")
 		{
 			GameObject objeto = Buscar(p[1]);
 			if (objeto == null) Console.WriteLine("no hay objeto " + p[1]);
@@ -130,6 +149,86 @@ public static class Programa
 		Objeto("ActivarPegaso").AddComponent<ActivarPegaso>().pegaso = Objeto("pegaso", Buscar("ActivarPegaso"), false);
 	}
 
+	static GameObject Con<T>(GameObject objeto) where T : Component
+	{
+		objeto.AddComponent<T>();
+		return objeto;
+	}
+
+	static Sprite[] Sprites(string nombre, int cuantos)
+	{
+		return Enumerable.Range(0, cuantos).Select(i => new Sprite { name = nombre + i }).ToArray();
+	}
+
+	static GameObject Plataforma(string nombre)
+	{
+		var plataforma = Con<Collider2D>(Anfitrion.Prefab(Objeto(nombre)));
+		plataforma.AddComponent<Plataforma>().spriteBalnco = plataforma.AddComponent<SpriteRenderer>();
+		return plataforma;
+	}
+
+	// Prototipo and Nivel1. The seed makes every load the same level, with an enemy platform near the player.
+	static void Nivel()
+	{
+		UnityEngine.Random.seed = 14;
+		var jugador = Con<Collider2D>(Con<SpriteRenderer>(Con<Rigidbody2D>(Objeto("Jugador"))));
+		jugador.tag = "Jugador";
+		jugador.AddComponent<Jugador>().skins = Sprites("skin", 12);
+
+		var enemigo = Plataforma("PlataformaEnemigo");
+		enemigo.tag = "Enemigo";
+		var e = enemigo.AddComponent<Enemigo>();
+		e.sprite = enemigo.GetComponent<SpriteRenderer>();
+		e.spriteENemigos = Sprites("enemigo", 3);
+		e.duracionEspera = 1;
+		e.fuerzaDisparo = 6;
+		e.proyectil = Con<Collider2D>(Con<Rigidbody2D>(Anfitrion.Prefab(Objeto("Proyectil"))));
+		e.proyectil.tag = "Proyectil";
+		e.proyectil.AddComponent<Proyectil>().objetivo = "Jugador";
+		e.sangre = Objeto("Sangre", enemigo, false);
+		var sangre = e.sangre.AddComponent<Sangre>();
+		sangre.trenSangre = Enumerable.Range(0, 6).Select(i => Objeto("Gota", e.sangre)).ToArray();
+		sangre.activado = true;
+		sangre.cantidad = 3;
+		sangre.fuerza = 2;
+
+		var camara = Con<AudioSource>(Con<SigueObjetivo>(Camara()));
+		camara.transform.position = new Vector3(0, 0, -10);
+		AudioClip tono = camara.GetComponent<AudioSource>().clip = AudioClip.Create("tono", 44100, 1, 44100, false);
+		tono.SetData(Enumerable.Range(0, 44100).Select(i => 0.5f * Mathf.Sin(2 * Mathf.PI * frecuencia * i / 44100)).ToArray(), 0);
+		var onda = camara.AddComponent<COntroladorOnda>();
+		onda.numeroObjetos = 24;
+		onda.objeto = Con<SpriteRenderer>(Anfitrion.Prefab(Objeto("Onda")));
+		onda.objetoPlataforma = Plataforma("Plataforma");
+		onda.objetoPlataformaEnemigo = enemigo;
+		onda.estrellita = Con<SpriteRenderer>(Con<Collider2D>(Con<Estrellita>(Objeto("Estrella"))));
+		onda.jugador = jugador;
+		onda.dampTime = 0.5f;
+		onda.duracionRetraso = 1;
+		onda.factorX = 1.5f;
+		onda.velocidad = new Vector2(10, 0.1f);
+		onda.corrimiento = new Vector2(2, 0.3f);
+		onda.separacionJugador = new Vector3(0, 1, 0);
+
+		var powerUp = Con<Collider2D>(Con<SpriteRenderer>(Objeto("PowerUp")));
+		powerUp.transform.position = new Vector3(4, 2, 0);
+		var p = powerUp.AddComponent<PowerUp>();
+		p.spriteP = Sprites("power", 3);
+		p.efectoExplosion = Anfitrion.Prefab(Objeto("Explosion"));
+
+		var pool = Objeto("PoolPuntos");
+		pool.AddComponent<PoolPuntos>().puntos = Enumerable.Range(0, 5).Select(i => Con<TextoPuntos>(Con<TextMesh>(Objeto("Etiqueta", pool, false)))).ToArray();
+	}
+
+	static string Describir(GameObject objeto)
+	{
+		string texto = ((Vector2)objeto.transform.position).ToString();
+		if (objeto.rigidbody2D != null) texto += " velocidad " + objeto.rigidbody2D.velocity;
+		if (objeto.GetComponent<TextMesh>() != null) texto += " \"" + objeto.GetComponent<TextMesh>().text + "\"";
+		if (objeto.GetComponent<PowerUp>() != null) texto += " tipo " + objeto.GetComponent<PowerUp>().tipoPOwerUp + " " + objeto.GetComponent<SpriteRenderer>().sprite.name;
+		return texto;
+	}
+
 	// What the screen shows.
 	static void Mostrar()
 	{
@@ -138,8 +237,19 @@ public static class Programa
 		Console.WriteLine("  nivel " + Application.loadedLevelName + "; pantallas: " + string.Join(", ", hijos.Where(g => g.GetComponent<Text>() == null && g.GetComponent<Image>() == null).Select(g => g.name)));
 		Console.WriteLine("  textos: " + string.Join("; ", hijos.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + " " + t.text.Replace("\n", " "))));
 		var caen = a.signos.Where(s => s.rigidbody2D != null).ToList();
-		Console.WriteLine("  signo " + a.signo + " " + nombresSignos[a.signo] + (caen.Count == 0 ? "" : "; caen grises: " + string.Join(", ", caen.Select(s => s.name + " " + s.rigidbody2D.velocity + " g" + s.rigidbody2D.gravityScale))));
+		Console.WriteLine("  signo " + a.signo + " " + nombresSignos[a.signo] + (caen.Count == 0 || Application.loadedLevelName != "menu" ? "" : "; caen grises: " + string.Join(", ", caen.Select(s => s.name + " " + s.rigidbody2D.velocity + " g" + s.rigidbody2D.gravityScale))));
 		GameObject pegaso = Buscar("ActivarPegaso");
 		if (pegaso != null) Console.WriteLine("  pegaso " + (pegaso.GetComponent<ActivarPegaso>().pegaso.activeSelf ? "visible" : "oculto"));
+		GameObject jugador = GameObject.FindGameObjectWithTag("Jugador");
+		if (jugador == null) return;
+		SpriteRenderer skin = jugador.GetComponent<SpriteRenderer>();
+		Console.WriteLine("  jugador " + Describir(jugador) + ", skin " + (skin.sprite == null ? "ninguna" : skin.sprite.name));
+		COntroladorOnda onda = Camera.main.GetComponent<COntroladorOnda>();
+		Console.WriteLine("  onda: indiceMayor " + onda.indiceMayor + ", plataformas " + onda.cubos[0].GetComponent<SpriteRenderer>().color + ", pitch " + onda.audio.pitch + ", altura " + onda.amplitudeY + ", estrella " + Describir(onda.estrellita));
+		foreach (var nombre in new[] { "PlataformaEnemigo(Clone)", "Proyectil(Clone)", "PowerUp", "Etiqueta", "Gota" })
+		{
+			var activos = Anfitrion.Escena.Where(g => g.name == nombre).ToList();
+			if (activos.Count > 0) Console.WriteLine("  " + nombre + ": " + string.Join(", ", activos.Select(Describir)));
+		}
 	}
 }

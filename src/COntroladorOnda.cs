@@ -36,7 +36,7 @@ public class COntroladorOnda : MonoBehaviour {
 	public Vector2 corrimiento;
 	public float factorIndiceY;
 
-	public int muestras=4080;
+	public int muestras=4096;
 
 	float index;
 	//Objetos
@@ -152,8 +152,10 @@ public class COntroladorOnda : MonoBehaviour {
 
 
 		float max = pcp[0];
+		indiceMayor = 0;
 		for(int i=0; i<12;i++){
 			if(max<pcp[i]){
+				max = pcp[i];
 				indiceMayor = i;
 			}
 

@@ -32,6 +32,7 @@ public class Enemigo : MonoBehaviour
         sangre.SetActive(true);
         // Once hit, the enemy stops shooting and is removed five seconds later.
         activado = false;
+        morir = true;
         Destroy(gameObject, 5);
     }
 	
@@ -72,9 +73,8 @@ public class Enemigo : MonoBehaviour
 
             }
         }
-        // Turns shooting on once the startup delay has passed; it only runs while activado is
-        // false.
-        if (Time.time > t && activado == false)
+        // Turns shooting on once the startup delay has passed, unless the enemy was hit.
+        if (Time.time > t && activado == false && !morir)
         {
 
             activado = true;

@@ -21,8 +21,7 @@ public class PoolPuntos: MonoBehaviour
         puntos[indice].transform.position = posicion;
         puntos[indice].SendMessage("ActualizarTexto", s2);
         indice++;
-        // Wraps one slot early, so with 5 labels only indices 0 to 3 are used.
-        if (puntos.Length <= indice+1)
+        if (puntos.Length <= indice)
         {
             indice = 0;
         }

@@ -8,7 +8,7 @@ using Xunit;
 
 public class MenuTests
 {
-	public MenuTests() { Programa.Preparar(); }
+	public MenuTests() { Programa.Preparar(440); }
 
 	public static void Ejecutar(params string[] lineas)
 	{
