@@ -10,7 +10,7 @@ public class MenuTests
 {
 	public MenuTests() { Programa.Preparar(440); }
 
-	public static void Ejecutar(params string[] lineas)
+	internal static void Ejecutar(params string[] lineas)
 	{
 		foreach (var linea in lineas) Programa.Ejecutar(linea);
 	}
