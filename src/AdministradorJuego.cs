@@ -327,7 +327,7 @@ public class AdministradorJuego : MonoBehaviour {
 		for(int i=0;i<signos.Length;i++){
 			if(i != signo){
 				signos[i].AddComponent<Rigidbody2D>();
-				signos[i].rigidbody2D.velocity = new Vector2(Random.Range(-1,1),Random.Range(-1,1))*Random.Range(20,60);
+				signos[i].rigidbody2D.velocity = new Vector2(Random.Range(-1f,1f),Random.Range(-1f,1f))*Random.Range(20,60);
 				GameObject estrella =(GameObject)GameObject.Instantiate (estrellaUI, signos[i].transform.position,signos[i].transform.rotation);
 				estrella.transform.parent=gameObject.transform;
 				signos[i].rigidbody2D.gravityScale = Random.Range(3,10);
@@ -418,6 +418,9 @@ public class AdministradorJuego : MonoBehaviour {
 		}
 		if(puntos>=10 && puntos<100){
 			puntosTexto.text = "0"+puntos.ToString();
+		}
+		if(puntos>=100){
+			puntosTexto.text = puntos.ToString();
 		}
 	}
 }

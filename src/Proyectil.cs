@@ -18,7 +18,7 @@ public class Proyectil : MonoBehaviour
             {
                 other.gameObject.AddComponent<Rigidbody2D>();
             }
-            if (objetivo == "Jugador")
+            if (other.transform.tag == "Jugador")
             {
                 // The player is pushed horizontally through its own message rather than directly
                 // through its rigidbody.

@@ -83,6 +83,9 @@ public class NivelTests
 		a.puntos = 11;
 		Ejecutar("tocar Jugador Plataforma(Clone)#1");
 		Assert.Equal("012", a.puntosTexto.text);
+		a.puntos = 99;
+		Ejecutar("tocar Jugador Plataforma(Clone)#2");
+		Assert.Equal("100", a.puntosTexto.text);
 	}
 
 	[Fact]

@@ -75,6 +75,7 @@ namespace UnityEngine
 		public static int seed { set { generador = new System.Random(value); } }
 		// The max is excluded.
 		public static int Range(int min, int max) { return generador.Next(min, max); }
+		public static float Range(float min, float max) { return min + (float)generador.NextDouble() * (max - min); }
 	}
 
 	public static class Time
