@@ -59,14 +59,14 @@ public class Enemigo : MonoBehaviour
 
                     // Rotates the projectile to face the player, e.g. a direction of (1, 1) gives
                     // 45 degrees.
-                    GameObject u = (GameObject)Instantiate(proyectil, transform.position, Quaternion.Euler(0, 0, Mathf.Atan2(velocidadDisparar.y,
+                    GameObject nuevoProyectil = (GameObject)Instantiate(proyectil, transform.position, Quaternion.Euler(0, 0, Mathf.Atan2(velocidadDisparar.y,
                    velocidadDisparar.x) * Mathf.Rad2Deg));
 
                     if (GetComponent<Rigidbody2D>() != null)
                     {
                         // Velocity has magnitude fuerzaDisparo whatever the distance; the
                         // projectile prefab needs its own Rigidbody2D.
-                        u.GetComponent<Rigidbody2D>().velocity = velocidadDisparar.normalized * fuerzaDisparo;
+                        nuevoProyectil.GetComponent<Rigidbody2D>().velocity = velocidadDisparar.normalized * fuerzaDisparo;
                     }
                     timepoEspera = Time.time + duracionEspera;
                 }

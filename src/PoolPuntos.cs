@@ -5,7 +5,7 @@ public class PoolPuntos: MonoBehaviour
     public GameObject[] puntos;
     public bool crearPuntos;
     public int indice;
-    string s2;
+    string texto;
 	// Use this for initialization
 	void Start ()
     {
@@ -19,7 +19,7 @@ public class PoolPuntos: MonoBehaviour
     {
         puntos[indice].SetActive(true);
         puntos[indice].transform.position = posicion;
-        puntos[indice].SendMessage("ActualizarTexto", s2);
+        puntos[indice].SendMessage("ActualizarTexto", texto);
         indice++;
         if (puntos.Length <= indice)
         {
@@ -29,7 +29,7 @@ public class PoolPuntos: MonoBehaviour
     }
     void CrearPuntos(string s)
     {
-        s2 = s;
+        texto = s;
     }
 
     // Update is called once per frame

@@ -13,9 +13,9 @@ public class PowerUp : MonoBehaviour
         {
             // The effect is parented to the player so it follows them, and it is removed after 5
             // seconds.
-            GameObject rr = (GameObject)Instantiate(efectoExplosion, transform.position, Quaternion.identity);
-            rr.transform.parent = other.transform;
-            Destroy(rr, 5);
+            GameObject efecto = (GameObject)Instantiate(efectoExplosion, transform.position, Quaternion.identity);
+            efecto.transform.parent = other.transform;
+            Destroy(efecto, 5);
             other.SendMessage("DarPower", tipoPOwerUp);
             Destroy(gameObject);
         }

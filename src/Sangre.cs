@@ -37,11 +37,11 @@ public class Sangre: MonoBehaviour
 
     }
 
-    void TirarSangre(int cc)
+    void TirarSangre(int nuevaCantidad)
     {
         activado = true;
-        cantidad = cc;
-        // A negative roll cancels the burst; with cc 2 that happens for -2 or -1, about 2 of 9
+        cantidad = nuevaCantidad;
+        // A negative roll cancels the burst; with cantidad 2 that happens for -2 or -1, about 2 of 9
         // values.
         int b = Random.Range(-(cantidad), cantidad + 5);
         if (b < 0)
