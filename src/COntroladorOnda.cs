@@ -140,8 +140,6 @@ public class COntroladorOnda : MonoBehaviour {
 		pcp[10] = espectro[20]+espectro[40]+espectro[80]+espectro[160]+espectro[320]+espectro[640]+espectro[1280]+espectro[2560];
 		pcp[11] = espectro[21]+espectro[42]+espectro[84]+espectro[168]+espectro[337]+espectro[674]+espectro[1348];
 
-		float tempmayor = 0;
-
 		// The total energy is refreshed only once every duracionRetraso seconds, so the horizontal
 		// target does not jitter every frame.
 		if(Time.time>tiempoRetraso){
@@ -176,7 +174,7 @@ public class COntroladorOnda : MonoBehaviour {
 		if(Input.GetKey(KeyCode.UpArrow)&& amplitudeY < 10){
 			amplitudeY+=velocidad.y;
 		}
-		omegaY =2f*Mathf.PI;;
+		omegaY =2f*Mathf.PI;
 		if(Input.GetKey(KeyCode.DownArrow)){
 			amplitudeY-=velocidad.y;
 		}
