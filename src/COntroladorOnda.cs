@@ -151,7 +151,7 @@ public class COntroladorOnda : MonoBehaviour {
 
 		float max = pcp[0];
 		indiceMayor = 0;
-		for(int i=0; i<12;i++){
+		for(int i=0; i<pcp.Length;i++){
 			if(max<pcp[i]){
 				max = pcp[i];
 				indiceMayor = i;

@@ -40,6 +40,6 @@ public class PowerUp : MonoBehaviour
 	void Update ()
     {
         // Bobs one unit above and below the start point at 10 radians per second.
-        transform.position = posicionInicial + new Vector2(0, 1.0f) * Mathf.Sin(Time.time*10);
+        transform.position = posicionInicial + Vector2.up * Mathf.Sin(Time.time*10);
 	}
 }

@@ -64,7 +64,7 @@ public class Sangre: MonoBehaviour
                 trenSangre[indiceTren].transform.parent = null;
                 trenSangre[indiceTren].transform.position = transform.position;
                 trenSangre[indiceTren].SetActive(true);
-                trenSangre[indiceTren].transform.rotation = Quaternion.Euler(0, 0, 0);
+                trenSangre[indiceTren].transform.rotation = Quaternion.identity;
                 // eulerAngles.y is never negative, so this branch always runs; the next branch
                 // overrides it when the object is flipped (y >= 180).
                 if (transform.eulerAngles.y >= 0)
