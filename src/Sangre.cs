@@ -43,7 +43,7 @@ public class Sangre: MonoBehaviour
         cantidad = nuevaCantidad;
         // A negative roll cancels the burst; with cantidad 2 that happens for -2 or -1, about 2 of 9
         // values.
-        int b = Random.Range(-(cantidad), cantidad + 5);
+        int b = Random.Range(-cantidad, cantidad + 5);
         if (b < 0)
         {
             activado = false;
@@ -69,13 +69,13 @@ public class Sangre: MonoBehaviour
                 // overrides it when the object is flipped (y >= 180).
                 if (transform.eulerAngles.y >= 0)
                 {
-                    direccion = new Vector2(Mathf.Cos((transform.eulerAngles.z * Mathf.Deg2Rad)), Mathf.Sin((transform.eulerAngles.z * Mathf.Deg2Rad))) * fuerza;
+                    direccion = new Vector2(Mathf.Cos(transform.eulerAngles.z * Mathf.Deg2Rad), Mathf.Sin(transform.eulerAngles.z * Mathf.Deg2Rad)) * fuerza;
                     trenSangre[indiceTren].transform.position += new Vector3(-Random.Range(1, 4), Random.Range(-1, 1), 0);
                 }
                 if (transform.eulerAngles.y >= 180)
                 {
                     trenSangre[indiceTren].transform.position += new Vector3(Random.Range(1, 4), Random.Range(-1, 1), 0);
-                    direccion = new Vector2(-Mathf.Cos((transform.eulerAngles.z * Mathf.Deg2Rad)), Mathf.Sin((transform.eulerAngles.z * Mathf.Deg2Rad))) * fuerza;
+                    direccion = new Vector2(-Mathf.Cos(transform.eulerAngles.z * Mathf.Deg2Rad), Mathf.Sin(transform.eulerAngles.z * Mathf.Deg2Rad)) * fuerza;
                 }
                 // Ring index through the pool; if cantidad is larger than the pool, the same
                 // particles are reused within one burst.
