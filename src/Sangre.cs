@@ -41,8 +41,8 @@ public class Sangre: MonoBehaviour
     {
         activado = true;
         cantidad = nuevaCantidad;
-        // A negative roll cancels the burst; with cantidad 2 that happens for -2 or -1, about 2 of 9
-        // values.
+        // A negative roll cancels the burst; with cantidad 2 that happens for -2 or -1, about 2
+        // of 9 values.
         int b = Random.Range(-cantidad, cantidad + 5);
         if (b < 0)
         {
